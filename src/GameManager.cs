@@ -52,6 +52,16 @@ public class GameManager : MonoBehaviour
 
 	}
 
+	void OnEnable()
+	{
+		AdManager.OnRewardedVideoCompleted += onRewardedVideoAdShownEvent;
+	}
+
+	void OnDisable()
+	{
+		AdManager.OnRewardedVideoCompleted -= onRewardedVideoAdShownEvent;
+	}
+
 	/// <summary>
 	/// The order of checks picks what a rewarded video pays for: next-level unlock first, then
 	/// coins, else the watch-video level.

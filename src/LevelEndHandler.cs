@@ -99,6 +99,13 @@ public class LevelEndHandler : MonoBehaviour
 		}
 	}
 
+    public void watchVideoToUnlockNextLevel()
+    {
+        SoundManager.instance.PlayButtonClickSound();
+        // This only sets the flag; the rewarded video's reward unlocks the level.
+        GameConstants.unlockNextLevel = true;
+    }
+
     /// <summary>
     /// Unlocks the next level only when the current level is the highest unlocked one and the cap
     /// is not reached, e.g. unlocked 3, current 3, total 10 stores 4.

@@ -84,6 +84,7 @@ public class LevelSelectionScript : MonoBehaviour
 		string ItemToPurchase = unlockAllLevels;
 		
 		Debug.Log ("Going to Purchase " + ItemToPurchase);
+		InAppStore.BuyProduct (ItemToPurchase, PurchaseSuccessful, PurchaseFailed);
 	}
 
 	public void PurchaseSuccessful(string id)

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Hides the banner on the loading screen; the coroutine only waits 0.05s.
+/// Hides the banner on the loading screen, then loads MainScene after 0.05s.
 /// </summary>
 public class LoadingHandler : MonoBehaviour
 {
@@ -23,6 +23,7 @@ public class LoadingHandler : MonoBehaviour
     IEnumerator LoadIt()
     {
         yield return new WaitForSeconds(0.05f);
+        SceneManager.LoadScene("MainScene");
     }
     #endregion
 }
