@@ -1,15 +1,8 @@
-using System.Collections;
-using UnityEngine;
-
 /// <summary>
-/// Plays the beating-an-innocent cutscene for delay seconds with cutscene 4's music, then enables
-/// the picking spot and shows the objective.
+/// Plays the beating of an innocent cutscene for delay seconds with cutscene 4's music, then enables the picking
+/// spot and shows the objective.
 /// </summary>
-public class BeatingInnocenthandler : MonoBehaviour {
-
-	public GameObject cutSceneCam;
-	public GameObject pickingSpot;
-	public float delay;
+public class BeatingInnocenthandler : ScenarioCutScene {
 
 	/// <summary>
 	/// A static event, shared by all instances.
@@ -17,20 +10,13 @@ public class BeatingInnocenthandler : MonoBehaviour {
 	public delegate void ShowObjective();
 	public static event ShowObjective ShowLevelObjective;
 
-	void Start()
+	protected override void SetMusic(bool play)
 	{
-		StartCoroutine(BeatingScene());
+		SoundManager.instance.SetCutScene4(play);
 	}
 
-	IEnumerator BeatingScene()
+	protected override void RaiseObjective()
 	{
-		cutSceneCam.SetActive(true);
-		SoundManager.instance.SetCutScene4(true);
-		yield return new WaitForSeconds(delay);
-		cutSceneCam.SetActive(false);
-		SoundManager.instance.SetCutScene4(false);
-		pickingSpot.SetActive(true);
-
 		if (ShowLevelObjective != null)
 			ShowLevelObjective();
 	}

@@ -27,8 +27,6 @@ public class iTween : MonoBehaviour
 	public static Hashtable Hash(params object[] args)
 	{
 		Hashtable table = new Hashtable();
-		if (args.Length % 2 != 0)
-			Debug.Log("iTween.Hash: an odd number of arguments; the last key has no value.");
 		for (int i = 0; i + 1 < args.Length; i += 2)
 			table[args[i]] = args[i + 1];
 		return table;
