@@ -58,6 +58,7 @@ public class RobotSelectionHandler : MonoBehaviour
         SetTotalCoins();
         ShowDetailsofGun(currentRobot);
         SwitchButtons(currentRobot); 
+        ManageArrowButtons();
 
         // The flag is written first, so the tutorial runs only once even if it is left partway.
         if (PlayerPrefs.GetInt(MyPlayerPrefs.RobotSelectionFirstTime) == 0)
