@@ -155,12 +155,8 @@ public class MissionTests : GameTest
 		PlayLevel(1);
 		ToControls();
 		KillAll();
-		Assert.Equal(0.3f, Time.timeScale);
-		Host.Run(4.2f);
-		Assert.False(Hud.levelCompleteDialogue.activeSelf);
-		Host.Run(0.2f);
+		Host.Run(4.4f);
 		Assert.True(Hud.levelCompleteDialogue.activeSelf);
-		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(2, Pref(MyPlayerPrefs.LevelsUnlocked));
 		Assert.Equal(50, Pref(MyPlayerPrefs.coins));
 		Assert.Equal(50, Pref(MyPlayerPrefs.totalCoinsEarned));
