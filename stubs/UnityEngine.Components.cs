@@ -13,7 +13,7 @@ namespace UnityEngine
 		public Quaternion rotation = Quaternion.identity;
 		public Vector3 localScale = new Vector3(1, 1, 1);
 
-		public Transform parent { get { return parent_; } set { SetParent(value); } }
+		public Transform parent { get { return parent_; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } }

@@ -260,8 +260,6 @@ namespace UnityEngine
 				if (value) Activate(); else Deactivate();
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabled_ && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -357,7 +355,6 @@ namespace UnityEngine
 		internal static string pendingScene;
 
 		public static string sceneName { get; private set; }
-		public static int frameCount { get; private set; }
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
@@ -383,7 +380,6 @@ namespace UnityEngine
 			invokes.Clear();
 			pendingScene = null;
 			time = 0;
-			frameCount = 0;
 			Time.timeScale = 1;
 			Time.deltaTime = 0;
 			PlayerPrefs.DeleteAll();
@@ -416,7 +412,6 @@ namespace UnityEngine
 		public static void Step(float dt)
 		{
 			if (pendingScene != null) Load(pendingScene);
-			frameCount++;
 			Time.deltaTime = dt * Time.timeScale;
 			time += Time.deltaTime;
 			foreach (var b in Live()) if (!b.started) { b.started = true; Call(b, "Start", null); }
