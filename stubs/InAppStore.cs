@@ -7,11 +7,8 @@ public static class InAppStore
 	public static void BuyProduct(string productId, System.Action<string> purchaseSuccessful, System.Action<string> purchaseFailed)
 	{
 		if (paying)
-		{
-			if (purchaseSuccessful != null)
-				purchaseSuccessful(productId);
-		}
-		else if (purchaseFailed != null)
+			purchaseSuccessful(productId);
+		else
 			purchaseFailed(productId);
 	}
 }
