@@ -27,6 +27,7 @@ public class GameConstants {
 	public static TimeSpan difference;
 	public static bool adjustTimer;
 	public static bool unlockNextLevel;
+	public static bool playWatchVideoLevel;
 
 	public static int levelFailCount;
 

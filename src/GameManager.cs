@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour
 
 	/// <summary>
 	/// The order of checks picks what a rewarded video pays for: next-level unlock first, then
-	/// coins, else the watch-video level.
+	/// coins, then the watch-video level; a video shown with none of them chosen pays nothing.
 	/// </summary>
 	private void onRewardedVideoAdShownEvent()
 	{
@@ -77,7 +77,9 @@ public class GameManager : MonoBehaviour
 			GameConstants.addCoins = false;
 			robotSelectionHandler.AddCoinsForWatchVideo();
 		}
-		else{
+		else if(GameConstants.playWatchVideoLevel)
+		{
+			GameConstants.playWatchVideoLevel = false;
 			levelSelectionScript.startWatchVideoLevel();
 		}
 	}

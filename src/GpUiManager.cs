@@ -126,9 +126,10 @@ public class GpUiManager : MonoBehaviour
 		}
 
 		// These statics outlive the scene, so they are reset here; otherwise the guards in the
-		// dialogue methods would block every later level.
+		// dialogue methods would block every later level, and a shield left on would take hits.
 		GameConstants.levelFailed = false;
 		GameConstants.levelComplete = false;
+		GameConstants.shield_check = false;
 
 		StartCoroutine(ShowRealLoading());
 

@@ -40,7 +40,7 @@ public class HeroControllerExtension : MonoBehaviour {
 
     public void ApplyDamage(float damage)
     {
-        if (!GameConstants.levelFailed || !GameConstants.levelComplete)
+        if (!GameConstants.levelFailed && !GameConstants.levelComplete)
         {
             healthLeft -= damage;
             // Health is clamped at 0, so listeners get a ratio from 0 to 1; totalHealth must not

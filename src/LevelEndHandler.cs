@@ -104,6 +104,8 @@ public class LevelEndHandler : MonoBehaviour
         SoundManager.instance.PlayButtonClickSound();
         // This only sets the flag; the rewarded video's reward unlocks the level.
         GameConstants.unlockNextLevel = true;
+        GameConstants.addCoins = false;
+        GameConstants.playWatchVideoLevel = false;
     }
 
     /// <summary>

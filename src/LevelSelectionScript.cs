@@ -62,6 +62,9 @@ public class LevelSelectionScript : MonoBehaviour
 	{
 		SoundManager.instance.PlayButtonClickSound ();
 		levelNo = value;
+		GameConstants.playWatchVideoLevel = true;
+		GameConstants.addCoins = false;
+		GameConstants.unlockNextLevel = false;
 	}
 
 	public void startWatchVideoLevel()

@@ -154,12 +154,13 @@ public class PersonSwitchingHandler : MonoBehaviour
     }
 
 	/// <summary>
-	/// Only levels 14 and 15 have their carried figures hidden here.
+	/// Levels 14 to 16 have their carried figures hidden here.
 	/// </summary>
 	public void HidePersonInHand()
 	{
 		level14PersonInHand.SetActive(false);
 		level15PersonInHand.SetActive(false);
+		level16PersonInHand.SetActive(false);
 	}
     #endregion
 }

@@ -192,6 +192,8 @@ public class RobotSelectionHandler : MonoBehaviour
         SoundManager.instance.PlayButtonClickSound();
         // This only sets the flag; no coins change here.
         GameConstants.addCoins = true;
+        GameConstants.unlockNextLevel = false;
+        GameConstants.playWatchVideoLevel = false;
     }
 
     public void AddCoinsForWatchVideo()

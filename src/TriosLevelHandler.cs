@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Levels 14 to 16: plays the cutscene, then shows the objective; after the kills it opens the
-/// picking position, and after the drop it lets the criminals out.
+/// picking position, and after the drop it lets the criminals out and completes the level once
+/// they are all dead.
 /// </summary>
 public class TriosLevelHandler : MonoBehaviour {
 
@@ -11,6 +12,8 @@ public class TriosLevelHandler : MonoBehaviour {
 	public GameObject pickingPosition;
 	public GameObject criminals;
 	public float delayTime;
+
+	private int criminalsLeft;
 
 	public delegate void ShowObjective();
 	public static event ShowObjective ShowLevelObjective;
@@ -23,7 +26,13 @@ public class TriosLevelHandler : MonoBehaviour {
 
 	private void OnEnable()
 	{
+		CharacterDamage.EnemyKilled += CriminalKilled;
 		StartCoroutine(TriosCutScene());
+	}
+
+	private void OnDisable()
+	{
+		CharacterDamage.EnemyKilled -= CriminalKilled;
 	}
 
 	IEnumerator TriosCutScene()
@@ -56,8 +65,18 @@ public class TriosLevelHandler : MonoBehaviour {
 	public void ShowCriminals()
 	{
 		criminals.SetActive(true);
+		criminalsLeft = criminals.transform.GetComponentsInChildren<CharacterDamage>().Length;
 
 		if (OnExitPickingPosition != null)
 			OnExitPickingPosition();
+	}
+
+	/// <summary>
+	/// Counts only the deaths after ShowCriminals; the last criminal's death completes the level.
+	/// </summary>
+	void CriminalKilled()
+	{
+		if (criminalsLeft > 0 && --criminalsLeft == 0)
+			GpUiManager.instance.ShowLevelCompleteDialogue();
 	}
 }

@@ -386,7 +386,14 @@ public class MenuTests : GameTest
 
 		Ads.RewardedVideoWatchedToEnd();
 		Assert.Equal(100, Pref(MyPlayerPrefs.coins));
+		Assert.False(GameConstants.isWatchVideoLevel || Game.robotSelectionHandler.gameObject.activeSelf);
+
+		Game.robotSelectionHandler.watchVideoToGetCoins();
+		Game.levelSelectionScript.watchVideoToPlay(7);
+		Ads.RewardedVideoWatchedToEnd();
+		Assert.Equal(100, Pref(MyPlayerPrefs.coins));
 		Assert.True(GameConstants.isWatchVideoLevel && Game.robotSelectionHandler.gameObject.activeSelf);
+		Assert.Equal(7, GameConstants.currentLevel);
 	}
 
 	[Fact]

@@ -72,10 +72,11 @@ public class MissionTests : GameTest
 	}
 
 	[Fact]
-	public void TriosDropSpotShowsThatLevelsCriminalsAndTheHeroLeavesCarrying()
+	public void TriosDropSpotShowsThatLevelsCriminalsWhoseDeathsCompleteTheLevel()
 	{
 		foreach (int level in new[] { 14, 15, 16 })
 		{
+			PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, level);
 			PlayLevel(level);
 			ToControls();
 			KillAll();
@@ -89,7 +90,13 @@ public class MissionTests : GameTest
 			Enter(drop, Robot);
 			Assert.NotNull(GameObject.Find("MoreCriminals"));
 			Assert.False(Ctrl.carrying);
-			if (level == 14) Assert.False(Persons.level14PersonInHand.activeSelf);
+			Assert.False(new[] { Persons.level14PersonInHand, Persons.level15PersonInHand, Persons.level16PersonInHand }[level - 14].activeSelf);
+
+			Kill(Enemies[0]);
+			Assert.False(Hud.levelCompleteDialogue.activeSelf);
+			Kill(Enemies[0]);
+			Assert.True(Hud.levelCompleteDialogue.activeSelf);
+			Assert.Equal(System.Math.Min(level + 1, 16), Pref(MyPlayerPrefs.LevelsUnlocked));
 		}
 	}
 
@@ -146,6 +153,8 @@ public class MissionTests : GameTest
 		Assert.True(Hud.levelFailDialogue.activeSelf);
 		Host.Run(2.1f);
 		Assert.True(Hud.reasonsOfLevelFail[1].activeSelf);
+		Hit(30);
+		Assert.False(GameConstants.isShowingWarning);
 	}
 
 	[Fact]
@@ -305,9 +314,18 @@ public class MissionTests : GameTest
 		Assert.Equal("MoveTree", anim.state);
 
 		Hud.shield_button_function();
+		PlayLevel(1);
+		ToControls();
+		Hit(10);
+		Assert.Equal(90, Hero.healthLeft);
+		Assert.Equal(1f, Hud.shield_bar_image.fillAmount);
+
+		On(Hud.shield_button, Hud.robot_shield);
+		anim = Hud.shield.GetComponent<Animator>();
+		Hud.shield_button_function();
 		for (int i = 0; i < 9; i++) Hit(10);
 		Assert.Equal(0.1f, Hud.shield_bar_image.fillAmount, 3);
-		Assert.Equal(100, Hero.healthLeft);
+		Assert.Equal(90, Hero.healthLeft);
 		Assert.True(Hud.robot_shield.activeSelf);
 		Hit(10);
 		Assert.False(Hud.robot_shield.activeSelf);
@@ -315,7 +333,7 @@ public class MissionTests : GameTest
 		Assert.False(GameConstants.shield_check);
 		Assert.Equal("MoveTree", anim.state);
 		Hit(10);
-		Assert.Equal(90, Hero.healthLeft);
+		Assert.Equal(80, Hero.healthLeft);
 	}
 
 	[Fact]
