@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (the host): objects, components, the life cycle of behaviours,
-// coroutines and the frame loop, as engine.md describes them. No rendering, no real physics, no
+// coroutines and the frame loop, as the game's scripts use them. No rendering, no real physics, no
 // editor: scenes are built by builders that the host registers by name (Host.RegisterScene).
 using System;
 using System.Collections;
