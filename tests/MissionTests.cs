@@ -403,16 +403,13 @@ public class MissionTests : GameTest
 	[Fact]
 	public void UnlockOnlyFromTheFurthestLevelNeverPastTheLastTutorialUncapped()
 	{
-		// Level 1 below the furthest (3), and level 16, the last: neither unlocks.
-		foreach (var (level, unlocked) in new[] { (1, 3), (16, 16) })
-		{
-			PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, unlocked);
-			PlayLevel(level);
-			Host.Run(1);
-			Hud.ShowLevelCompleteDialogue();
-			Assert.True(Hud.levelCompleteDialogue.activeSelf);
-			Assert.Equal(unlocked, Pref(MyPlayerPrefs.LevelsUnlocked));
-		}
+		// Level 1 below the furthest (3) unlocks nothing; the last level's cap is in the trios test.
+		PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, 3);
+		PlayLevel(1);
+		Host.Run(1);
+		Hud.ShowLevelCompleteDialogue();
+		Assert.True(Hud.levelCompleteDialogue.activeSelf);
+		Assert.Equal(3, Pref(MyPlayerPrefs.LevelsUnlocked));
 
 		foreach (var (unlocked, expected) in new[] { (2, 2), (0, 1) })
 		{
