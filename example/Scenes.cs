@@ -82,7 +82,7 @@ public static class Scenes
 	}
 
 	/// <summary>A pick-up spot whose final spot completes the level (or, with DropPerson, drops).</summary>
-	static PickUpHandler PickUp(GameObject parent, Type finalSpot)
+	public static PickUpHandler PickUp(GameObject parent, Type finalSpot)
 	{
 		var pick = Spot("PickUpSpot", parent, typeof(PickUpHandler)).GetComponent<PickUpHandler>();
 		pick.finalSpot = Spot(finalSpot.Name, parent, finalSpot);

@@ -255,8 +255,8 @@ public class GamePlayManager : MonoBehaviour {
 		SoundManager.instance.PlaySparkSound (false);
 		SoundManager.instance.PlayRobotOffSound (true);
 		flareParticles.SetActive (false);
-		SoundManager.instance.PlayRobotOffSound (false);
 		yield return new WaitForSeconds (2.0f);	
+		SoundManager.instance.PlayRobotOffSound (false);
 		gpUiManager.ShowLevelFailDialogue ();
 	}
 
@@ -265,7 +265,7 @@ public class GamePlayManager : MonoBehaviour {
 		if (!GameConstants.isShowingWarning) {
 			GameConstants.isShowingWarning = true;
 			SoundManager.instance.PlayWarningBeepSound (true);
-			StartCoroutine(DisplayWarning ());
+			StartCoroutine ("DisplayWarning");
 			StartCoroutine (OffBeepSound ());
 		}
 	}
@@ -273,9 +273,8 @@ public class GamePlayManager : MonoBehaviour {
 	void CancelWarning(){
 		GameConstants.isShowingWarning = false;
 		SoundManager.instance.PlayWarningBeepSound (false);
-		// StopCoroutine with a fresh enumerator does not match the running one; the blink loop
-		// ends because it checks isShowingWarning on its next pass.
-		StopCoroutine (DisplayWarning ());
+		// Stops the blink loop by name, so a warning shown again at once starts a single loop.
+		StopCoroutine ("DisplayWarning");
 
 		// Restores the normal texture in case the loop stopped while showing the death texture.
 		SetTexture (robotTextures [GameConstants.currentRobot]);
@@ -291,7 +290,7 @@ public class GamePlayManager : MonoBehaviour {
 			SetTexture (robotDeathTexture);
 			yield return new WaitForSeconds (0.75f);
 			SetTexture (robotTextures [GameConstants.currentRobot]);
-			StartCoroutine (DisplayWarning ());
+			StartCoroutine ("DisplayWarning");
 		}
 	}
 
@@ -453,12 +452,11 @@ public class GamePlayManager : MonoBehaviour {
 		if (!LevelHandler.instance.levelModel.isFightingLevel) {
 			myPlayer.transform.position = pickingUpPosition.position;
 			myPlayer.transform.rotation = pickingUpPosition.rotation;
+			SetFlying (playerController.PlayerState ());
 		} else {
 			punchingCharacter.transform.position = pickingUpPosition.position;
 			punchingCharacter.transform.rotation = pickingUpPosition.rotation;
 		}
-
-		SetFlying (playerController.PlayerState ());
 	}
 
 	void OnDropingPosition ()

@@ -249,12 +249,7 @@ public class GpUiManager : MonoBehaviour
 
 	public void pickUpButtonPressed()
 	{
-
-		// The Animator is fetched only while someone listens, yet anim is used and OnPickUpPressed
-		// is invoked regardless; with no listener anim must already be set and the invoke throws.
-		if (OnPickUpPressed != null) {
-			anim = shield.GetComponent<Animator> ();
-		}
+		anim = shield.GetComponent<Animator> ();
 
 		anim.SetBool ("shield_bool", true);
 		anim.Play ("shield_animation");
@@ -262,7 +257,8 @@ public class GpUiManager : MonoBehaviour
 		back_shield.SetActive (true);
 
 
-		OnPickUpPressed();
+		if (OnPickUpPressed != null)
+			OnPickUpPressed();
 		rescueControls[0].SetActive(false);
 	}
 

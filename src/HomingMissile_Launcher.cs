@@ -52,8 +52,8 @@ public class HomingMissile_Launcher : MonoBehaviour {
 
     void fireRocket()
     {
-        // Only the first entry is checked for null; a destroyed enemy later in the array still
-        // gets its position read.
+        // A destroyed first entry sends the rocket to the distraction object; later destroyed
+        // entries are skipped when the closest is picked.
         if (enemiesInScene.Length > 0 && enemiesInScene[0] != null)
         {
             closestTarget = findClosestTarget();            
@@ -72,6 +72,8 @@ public class HomingMissile_Launcher : MonoBehaviour {
         
         for (int i = 0; i < enemiesInScene.Length; i++)
         {
+            if (enemiesInScene[i] == null)
+                continue;
             Vector3 directionToTarget = enemiesInScene[i].transform.position - rocketLauncher.transform.position;
             float dSqrToTarget = directionToTarget.sqrMagnitude;
             if (dSqrToTarget < distanceSqr)

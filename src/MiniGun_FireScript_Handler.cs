@@ -80,12 +80,9 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 
 	void LateUpdate()
 	{
-		// Child 0 is the muzzle end; the line ends there, and when it hits nothing no state resets
-		// and firing continues.
-		if (Physics.Linecast (startPosition.position, transform.GetChild (0).position, out hit)) {
-			
-			// Uses the literal "Enemy" tag, not the enemyTag field.
-			if (hit.transform.CompareTag ("Enemy")) {
+		// Child 0 is the muzzle end; the line ends there. Hitting nothing resets as hitting
+		// something else does. Uses the literal "Enemy" tag, not the enemyTag field.
+		if (Physics.Linecast (startPosition.position, transform.GetChild (0).position, out hit) && hit.transform.CompareTag ("Enemy")) {
 
 				gun_object.GetComponent<Animation> ().Play ();
 					if (isTargetLocked) {
@@ -115,17 +112,18 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 						if (!onceAgain)
 						{
 							onceAgain = true;
-							StartCoroutine (scanTarget ());
+							StartCoroutine ("scanTarget");
 						}
 					}
 				
-			}
-			else {
+		}
+		else {
 
 				greenCrossHair.SetActive (true);
 				redCrossHair.SetActive (false);
 				isTargetLocked = false;
 				scanner.SetActive (false);
+				StopCoroutine ("scanTarget");
 				targetLocked.SetActive (false);
 				onceAgain = false;
 				once = false;
@@ -134,9 +132,6 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 
 				SoundManager.instance.SetMiniGunFiredSound (false);
 				gun_object.GetComponent<Animation> ().Stop ();
-			}
-
-
 		}
 
 		Debug.DrawLine (startPosition.position, transform.GetChild (0).position, Color.red);

@@ -25,8 +25,9 @@ public class settings : MonoBehaviour {
     public void RateUsClicked()
     {
         SoundManager.instance.PlayButtonClickSound();
-        // Writes the same RateUs flag as the popup's Never choice.
+        // Opens the store page and writes the same RateUs flag as the popup's Never choice.
         PlayerPrefs.SetInt("RateUs", 1);
+        Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.game");
     }
 
     public void BackButtonClicked()

@@ -303,20 +303,25 @@ namespace UnityEngine
 		/// <summary>Runs the body at once up to its first yield.</summary>
 		public void StartCoroutine(IEnumerator routine)
 		{
-			var r = new Host.Routine { owner = this, body = routine };
-			Host.coroutines.Add(r);
-			Host.Advance(r);
+			Run(routine, null);
 		}
 
 		public void StartCoroutine(string methodName)
 		{
-			StartCoroutine((IEnumerator)Host.Call(this, methodName, null));
+			Run((IEnumerator)Host.Call(this, methodName, null), methodName);
 		}
 
-		/// <summary>Stops only that same enumerator.</summary>
-		public void StopCoroutine(IEnumerator routine)
+		void Run(IEnumerator routine, string name)
 		{
-			Host.coroutines.RemoveAll(r => r.body == routine);
+			var r = new Host.Routine { owner = this, body = routine, name = name };
+			Host.coroutines.Add(r);
+			Host.Advance(r);
+		}
+
+		/// <summary>Stops this behaviour's coroutines started by that name.</summary>
+		public void StopCoroutine(string methodName)
+		{
+			Host.coroutines.RemoveAll(r => r.owner == this && r.name == methodName);
 		}
 
 		public void Invoke(string methodName, float time)
@@ -341,7 +346,7 @@ namespace UnityEngine
 	/// <summary>The host's part, not Unity's API: scenes by name, frames stepped, assets kept aside.</summary>
 	public static class Host
 	{
-		internal class Routine { public MonoBehaviour owner; public IEnumerator body; public double at; }
+		internal class Routine { public MonoBehaviour owner; public IEnumerator body; public double at; public string name; }
 		internal class Pending { public MonoBehaviour owner; public string method; public double at; }
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();

@@ -256,13 +256,11 @@ public class LevelTests : GameTest
 		Assert.NotNull(GameObject.Find("EmptyShell(Clone)"));
 
 		enemy.transform.position = new Vector3(20, 0, 30);
-		Game.character.transform.position = new Vector3(0, 0, 5);
 		float hp = health.hitPoints;
 		Host.Step(0.05f);
 		Assert.True(gun.greenCrossHair.activeSelf);
-		Assert.False(gun.redCrossHair.activeSelf || gun.targetLocked.activeSelf || barrel.isPlaying);
+		Assert.False(gun.redCrossHair.activeSelf || gun.targetLocked.activeSelf || barrel.isPlaying || gun.firing);
 		Assert.Null(Sound.fxSource.clip);
-		Game.character.transform.position = new Vector3(0, 0, -5);
 		enemy.transform.position = new Vector3(0, 0, 5);
 		Host.Step(0.05f);
 		Assert.True(gun.scanner.activeSelf);
@@ -292,6 +290,12 @@ public class LevelTests : GameTest
 		Host.Run(9.1f);
 		Hud.rocketFireButtonPressed();
 		rocket = NextRocket();
+		Host.Step(0.05f);
+		b.transform.position = GameObject.FindWithTag("Launcher").transform.position;
+		b.GetComponent<CharacterDamage>().hitPoints = 100;
+		Kill(b);
+		Host.Step(0.05f);
+		Assert.Same(a, rocket.GetComponent<HomingMissile_Launcher>().closestTarget);
 		Enter(a.transform.GetChild(0).gameObject, rocket);
 		Assert.Equal(300, a.GetComponent<CharacterDamage>().hitPoints);
 		Assert.False(rocket.GetComponent<MeshRenderer>().enabled);

@@ -137,8 +137,9 @@ public class MenuTests : GameTest
 
 		settings.RateUsClicked();
 		Assert.Equal(1, Pref("RateUs"));
+		Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.example.game" }, Application.openedURLs);
 		settings.PrivacyPolicyClicked();
-		Assert.Equal(new[] { "http://studio.example/privacy-policy/" }, Application.openedURLs);
+		Assert.Equal("http://studio.example/privacy-policy/", Application.openedURLs[1]);
 
 		settings.BackButtonClicked();
 		Host.Step(0.05f);

@@ -293,6 +293,18 @@ public class MissionTests : GameTest
 		Host.Run(5);
 		Assert.Equal(50, Pref(MyPlayerPrefs.coins));
 		Assert.Single(Fx.oneShots, c => c == Sound.levelCompleteSound);
+
+		PlayLevel(9);
+		model = LevelHandler.instance.levelModel;
+		model.isRescueLevel = true;
+		LevelHandler.instance.gameObject.SetActive(false);
+		LevelHandler.instance.gameObject.SetActive(true);
+		ToControls();
+		var spot = Scenes.PickUp(model.gameObject, typeof(FinalSpotHandler)).gameObject;
+		spot.SetActive(true);
+		Enter(spot, Game.punchingCharacter);
+		Assert.Equal(model.pickingPosition.position, Game.punchingCharacter.transform.position);
+		Assert.True(Hud.rescueControls[0].activeSelf);
 	}
 
 	[Fact]
