@@ -12,7 +12,7 @@ public class HomingMissile_Launcher : MonoBehaviour {
     public GameObject explosion;
     public GameObject noTarget;
     public GameObject[] enemiesInScene;
-    GameObject temp;
+    GameObject closestEnemy;
     public float velocity;
     public bool enemyFound;
 
@@ -78,12 +78,12 @@ public class HomingMissile_Launcher : MonoBehaviour {
             float dSqrToTarget = directionToTarget.sqrMagnitude;
             if (dSqrToTarget < distanceSqr)
             {
-                temp = enemiesInScene[i];
+                closestEnemy = enemiesInScene[i];
                 distanceSqr = dSqrToTarget;
             }
         }
 
-        return temp;
+        return closestEnemy;
     }
 
     void OnCollisionEnter(Collision col)

@@ -153,9 +153,9 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 
 	#region CormmonMethods
 
-	public void fireButton_State(bool temp)
+	public void fireButton_State(bool check)
 	{
-		if (temp) {
+		if (check) {
 			gunStartFiring = true;
 		} else {
 			gunStartFiring = false;
