@@ -530,10 +530,8 @@ public class GpUiManager : MonoBehaviour
 	}
 	IEnumerator CallAd()
 	{
-		AdManager mediationManager;
 		yield return new WaitForSeconds(1);
-		mediationManager = GameObject.Find("Ads_Manager").GetComponent<AdManager>();
-		mediationManager.ShowNonSkipable();
+		GameObject.Find("Ads_Manager").GetComponent<AdManager>().ShowNonSkipable();
 
 
 		Debug.Log("ADDDDDDDDDDDDDDDDDDDDDDSSSSSSSSSS");
@@ -660,8 +658,7 @@ public class GpUiManager : MonoBehaviour
 		thirdPersonJoystick.GetComponent<InvectorJoystick>().stopMovement = true;
 		thirdPersonJoystick.GetComponent<InvectorJoystick>().OnPointerUp(null);
 		SoundManager.instance.PlayWarningBeepSound(false);
-		AdManager mediationManager = GameObject.Find("Ads_Manager").GetComponent<AdManager>();
-		mediationManager.ShowRewardedVideo();
+		GameObject.Find("Ads_Manager").GetComponent<AdManager>().ShowRewardedVideo();
 		GameConstants.isShowingWarning = false;
 		// A tiny time scale rather than zero keeps time-based work nearly stopped during the
 		// pause.
