@@ -75,7 +75,7 @@ public class LevelEndHandler : MonoBehaviour
         GameObject.Find("Ads_Manager").GetComponent<AdManager>().ShowRewardedVideo();
         Destroy(GameManager.instance.punchingCharacter);
 
-        if ((OnRestartPressed != null)) {
+        if (OnRestartPressed != null) {
 			OnRestartPressed ();
 		}
 	}
@@ -93,7 +93,7 @@ public class LevelEndHandler : MonoBehaviour
 
         GameObject.Find("Ads_Manager").GetComponent<AdManager>().ShowRewardedVideo();
 
-        if ((OnRestartPressed != null)) {
+        if (OnRestartPressed != null) {
 			Debug.LogError("worked");
 			OnRestartPressed ();
 		}

@@ -56,7 +56,7 @@ public class LevelModel : MonoBehaviour
 
 		yield return new WaitForSeconds (1.5f);
 
-		if ((enemiesCount <= 0) ) {
+		if (enemiesCount <= 0) {
 
 			GpUiManager.instance.ShowLevelCompleteDialogue ();
 		}

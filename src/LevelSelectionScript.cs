@@ -39,7 +39,7 @@ public class LevelSelectionScript : MonoBehaviour
 		// Child 0 of each card is its lock; card i unlocks when i is at most LevelsUnlocked, so
 		// card 0 is always open.
 		for (int i = 0; i < levelCards.childCount; i++) {
-			if (i <= ((PlayerPrefs.GetInt (MyPlayerPrefs.LevelsUnlocked,0)))) {
+			if (i <= PlayerPrefs.GetInt (MyPlayerPrefs.LevelsUnlocked,0)) {
 				levelCards.GetChild (i).GetChild (0).gameObject.SetActive (false);
 			} else {
 				levelCards.GetChild (i).GetChild (0).gameObject.SetActive (true);

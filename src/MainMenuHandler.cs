@@ -92,7 +92,7 @@ public class MainMenuHandler : MonoBehaviour {
     {
 		// While RateUs is 0, the dialog shows when the counter is a multiple of 3; the counter
 		// starts at 1 and rises every launch, so launches 3, 6, 9 show it.
-		if ((PlayerPrefs.GetInt("RateUs") == 0)) {
+		if (PlayerPrefs.GetInt("RateUs") == 0) {
 			if ((PlayerPrefs.GetInt("RateIt",1) % 3) == 0) {
 				rateUsDialogue.SetActive (true);
 			}

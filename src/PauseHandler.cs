@@ -48,7 +48,7 @@ public class PauseHandler : MonoBehaviour
 
         SoundManager.instance.PlayButtonClickSound();
         GameObject.Find("Ads_Manager").GetComponent<AdManager>().ShowRewardedVideo();
-        if ((OnRestartPressed != null))
+        if (OnRestartPressed != null)
         {
             OnRestartPressed();
         }
@@ -65,7 +65,7 @@ public class PauseHandler : MonoBehaviour
 
         // Restart shows an interstitial while Home shows a rewarded video.
         GameObject.Find("Ads_Manager").GetComponent<AdManager>().ShowInterstitial();
-        if ((OnRestartPressed != null))
+        if (OnRestartPressed != null)
         {
             OnRestartPressed();
         }
